@@ -56,13 +56,7 @@ namespace UnityEngine
                 Invoke(script, "Start");
             }
             foreach (GameObject obj in s_Objects.ToArray())
-            {
-                foreach (Component component in obj.m_Components.ToArray())
-                {
-                    if (component is MonoBehaviour)
-                        Invoke(component, "Update");
-                }
-            }
+                obj.SendMessage("Update");
             foreach (Coroutine coroutine in s_Coroutines.ToArray())
             {
                 if (!coroutine.m_Done && Ready(coroutine))
