@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Garmeria;
@@ -40,10 +41,11 @@ namespace Garmeria.Tests
             return Find<TickScript>("Cube").GetFormScripts().Single(form => form.m_CurrentState == state);
         }
 
-        static void SetFaces(string shape)
+        static void SetFaces(params string[] shapes)
         {
-            foreach (Transform face in Find<CubeFaceTable>("Cube").m_Faces)
-                face.GetComponent<CubeFaceId>().ChangeFace(shape);
+            List<Transform> faces = Find<CubeFaceTable>("Cube").m_Faces;
+            for (int i = 0; i < faces.Count; ++i)
+                faces[i].GetComponent<CubeFaceId>().ChangeFace(shapes[i % shapes.Length]);
         }
 
         // By name: xunit would compare two Transforms by their children.
@@ -179,11 +181,19 @@ namespace Garmeria.Tests
             Player.Wait(5f);
             Assert.Contains("[sound] TICK", m_Printed.ToString());
 
-            Player.Load(1);
-            Find<TickScript>("Cube").m_BaseIntervalLvlUp = 1;
-            Find<TickScript>("Cube").m_BaseSwapBeforeChange = -2;
-            Player.Wait(20f);
-            Assert.Equal(new[] { "circle", "cross", "square", "square", "triangle", "triangle" }, Shapes().OrderBy(shape => shape));
+            // The scene's faces, a circle pair beside a triangle pair, three circles: a circle becomes a cross.
+            foreach (string[] faces in new[] { new[] { "circle", "square", "triangle" }, new[] { "circle", "circle", "triangle", "triangle", "square", "star" }, new[] { "circle", "circle", "circle", "square", "triangle", "star" } })
+            {
+                Player.Load(1);
+                Find<TickScript>("Cube").m_BaseIntervalLvlUp = 1;
+                Find<TickScript>("Cube").m_BaseSwapBeforeChange = -2;
+                Player.Frame();
+                SetFaces(faces);
+                List<string> changed = Shapes().ToList();
+                changed[changed.IndexOf("circle")] = "cross";
+                Player.Wait(20f);
+                Assert.Equal(changed.OrderBy(shape => shape), Shapes().OrderBy(shape => shape));
+            }
         }
 
         [Fact]

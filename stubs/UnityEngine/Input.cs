@@ -44,10 +44,18 @@ namespace UnityEngine
         }
     }
 
+    // Like the engine, the size cannot be read while a script is being constructed.
     public static class Screen
     {
-        public const int width = 1000;
-        public const int height = 1000;
+        public static int width { get { return Size(1000); } }
+        public static int height { get { return Size(1000); } }
+
+        static int Size(int pixels)
+        {
+            if (Player.s_Constructing)
+                throw new InvalidOperationException("Screen size read in a script's constructor or field initializer: read it in Awake or Start");
+            return pixels;
+        }
     }
 
     public static class Time

@@ -30,7 +30,9 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component, new()
         {
+            Player.s_Constructing = true;
             T component = new T();
+            Player.s_Constructing = false;
             component.gameObject = this;
             m_Components.Add(component);
             if (component is MonoBehaviour script)

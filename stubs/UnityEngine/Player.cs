@@ -15,6 +15,7 @@ namespace UnityEngine
         internal static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
         internal static readonly List<(float time, GameObject target, string method)> s_Events = new List<(float time, GameObject target, string method)>();
         internal static int s_SceneToLoad = -1;
+        internal static bool s_Constructing;
         static readonly Dictionary<int, Action> s_Scenes = new Dictionary<int, Action>();
         static int s_Frame;
 

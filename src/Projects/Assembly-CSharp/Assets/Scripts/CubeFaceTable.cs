@@ -137,11 +137,11 @@ namespace Garmeria
 
         		yield return StartCoroutine(WaitingRotation( transform.rotation,true));
         		
-        		if (facePairsCount == 6) {
+        		if (circlePair.Count() > 1) {
         		    faceIdToChange = facePairs.First(x => x.GetComponent<CubeFaceId>().m_CurrentFace == "circle").GetComponent<CubeFaceId>();
-        		} else if (facePairsCount == 4) {
+        		} else if (squarePair.Count() > 1) {
         		    faceIdToChange = facePairs.First(x => x.GetComponent<CubeFaceId>().m_CurrentFace == "square").GetComponent<CubeFaceId>();
-        		} else if (facePairsCount == 2) {
+        		} else {
         		    faceIdToChange = facePairs.First(x => x.GetComponent<CubeFaceId>().m_CurrentFace == "triangle").GetComponent<CubeFaceId>();
         		}
         		
@@ -151,15 +151,15 @@ namespace Garmeria
         		
         		transform.rotation = m_EmptyRotate.rotation;
         		
-        		if (facePairsCount == 6)
+        		if (circlePair.Count() > 1)
         		{
         		    faceIdToChange.ChangeFace( "cross");
         		}
-        		else if (facePairsCount == 4)
+        		else if (squarePair.Count() > 1)
         		{
         		    faceIdToChange.ChangeFace( "star");
         		}
-        		else if (facePairsCount == 2)
+        		else
         		{
         		    faceIdToChange.ChangeFace( "clover");
         		}

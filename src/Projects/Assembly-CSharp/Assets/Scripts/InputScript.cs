@@ -20,13 +20,15 @@ namespace Garmeria
 
         protected float m_StartRotationTime = -100.0f;
 
-        protected float m_HorizontalDragThreshold = Screen.width / 50;
-        protected float m_VerticalDragThreshold = Screen.height / 100;
+        protected float m_HorizontalDragThreshold;
+        protected float m_VerticalDragThreshold;
 
 
         // Use this for initialization
         protected void Start()
         {
+            m_HorizontalDragThreshold = Screen.width / 50;
+            m_VerticalDragThreshold = Screen.height / 100;
             StartCoroutine("InputHandling");
         }
 
