@@ -181,8 +181,14 @@ namespace Garmeria.Tests
             Player.Wait(5f);
             Assert.Contains("[sound] TICK", m_Printed.ToString());
 
-            // The scene's faces, a circle pair beside a triangle pair, three circles: a circle becomes a cross.
-            foreach (string[] faces in new[] { new[] { "circle", "square", "triangle" }, new[] { "circle", "circle", "triangle", "triangle", "square", "star" }, new[] { "circle", "circle", "circle", "square", "triangle", "star" } })
+            Player.Load(1);
+            Find<TickScript>("Cube").m_BaseIntervalLvlUp = 1;
+            Find<TickScript>("Cube").m_BaseSwapBeforeChange = -2;
+            Player.Wait(20f);
+            Assert.Equal(new[] { "circle", "cross", "square", "square", "triangle", "triangle" }, Shapes().OrderBy(shape => shape));
+
+            // A circle pair beside a triangle pair, and three circles: a circle becomes a cross too.
+            foreach (string[] faces in new[] { new[] { "circle", "circle", "triangle", "triangle", "square", "star" }, new[] { "circle", "circle", "circle", "square", "triangle", "star" } })
             {
                 Player.Load(1);
                 Find<TickScript>("Cube").m_BaseIntervalLvlUp = 1;
