@@ -35,13 +35,13 @@ namespace Garmeria
 	        {
 	            if (m_FormScripts.Length > 0)
 	            {
-                    bool something = false;
+                    bool anyPieceActive = false;
 	                foreach (var f in m_FormScripts)
 	                {
 	                    if (f.m_CurrentState != "inactive")
-	                        something = true;
+	                        anyPieceActive = true;
 	                }
-                    return !something;
+                    return !anyPieceActive;
 	            }
                 return true;
 	        }
