@@ -129,9 +129,7 @@ namespace Garmeria
     		if (squarePair.Count() > 1) facePairs.AddRange(squarePair);
     		if (trianglePair.Count() > 1) facePairs.AddRange(trianglePair);
     		
-    		var facePairsCount = facePairs.Count();
-    		
-    		if (facePairsCount > 0)
+    		if (facePairs.Count > 0)
     		{    
         		CubeFaceId faceIdToChange = null;
 

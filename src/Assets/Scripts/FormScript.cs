@@ -167,7 +167,7 @@ namespace Garmeria
         
         protected IEnumerator MoveTo(Vector3 origin, Vector3 destination)
         {
-        	float interval = (0.4f) * m_TickScript.m_IntervalTick;
+        	float interval = 0.4f * m_TickScript.m_IntervalTick;
         	float timeStartedMove = Time.time;
         	while (Time.time < timeStartedMove + 0.2f * interval)
         	{

@@ -18,8 +18,7 @@ namespace Garmeria
         {
         	TickScript tickScript = GameObject.Find("Cube").GetComponent<TickScript>();
         	tickScript.m_GameIsOver = true;
-        	var formScripts = tickScript.GetFormScripts();
-        	foreach (FormScript form in formScripts)
+        	foreach (FormScript form in tickScript.GetFormScripts())
         	{
         	    form.StopAllCoroutines();
         	}
